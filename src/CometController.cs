@@ -11,11 +11,12 @@ public class CometController : MonoBehaviour {
             gameController = gameControllerObject.GetComponent<GameController>();
         }
         // The comet only collides when the levelType value is above 1. Otherwise iscollider keeps
-        // its inspector value.
+        // its inspector value. The DestroyController on the comet decides contact, so it takes it.
         if((int)gameController.levelType > 1)
         {
             iscollider = true;
         }
+        GetComponent<DestroyController>().IsCollider = iscollider;
        
 	}
 }

@@ -1083,7 +1083,7 @@ public class GameController : MonoBehaviour
     /// </summary>
     void DrawFps()
     {
-        // Above 50 the text is green. Otherwise it is set to yellow.
+        // Above 50 the text is green, above 40 yellow, otherwise red.
         if (m_LastFps > 50)
         {
             fpsText.color = new Color(0, 1, 0);

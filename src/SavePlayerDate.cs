@@ -254,8 +254,7 @@ public class SavePlayerDate : MonoBehaviour
 
         PlayerPrefs.SetInt("level_exp", PlayerData.fight_level_exp);
         PlayerPrefs.SetInt("level",(int)PlayerData.fight_level);
-        // The next rank is saved under "level_up", while Start reads "level_next".
-        PlayerPrefs.SetInt("level_up", (int)PlayerData.fight_level_next);
+        PlayerPrefs.SetInt("level_next", (int)PlayerData.fight_level_next);
 
         return islevelup;
     }
