@@ -177,9 +177,9 @@ public class DestroyController : MonoBehaviour {
         {
             gameController = gameControllerObject.GetComponent<GameController>();
         }
-        // Player contact only destroys the player in levels above LEVEL_3; otherwise the Player
-        // branch returns early.
-        if (gameController.levelType > GameController.LEVEL_TYPE.LEVEL_3)
+        // Player contact only destroys the player in levels above MID, the third level; otherwise
+        // the Player branch returns early.
+        if (gameController.levelType > GameController.LEVEL_TYPE.MID)
         {
             IsCollider = true;
         }

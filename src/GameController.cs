@@ -1094,7 +1094,7 @@ public class GameController : MonoBehaviour
         }
         else
         {
-            fpsText.color = new Color(1, 1, 0);
+            fpsText.color = new Color(1, 0, 0);
         }
         fpsText.text = "fps: " + m_LastFps;
     }
