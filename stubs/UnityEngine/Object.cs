@@ -107,7 +107,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo field in type.GetFields(flags))
                 {
-                    if (!field.IsNotSerialized)
+                    if ((field.Attributes & FieldAttributes.NotSerialized) == 0)
                         field.SetValue(to, Remap(field.GetValue(from), map));
                 }
             }
