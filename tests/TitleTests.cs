@@ -29,6 +29,7 @@ public class TitleTests
         string screen = Play.Do("click startText");
         Assert.StartsWith("no clickable button: startText", screen);
         Assert.Contains("== Title", screen);
+        Assert.Equal("? cannot read: jump 3", Play.Do("jump 3"));
         screen = Play.Do("click overTitle");
         Assert.DoesNotContain("Messages0:", screen);
         Assert.Contains("[startText]\n[recordText]\n[quitText]", screen);
