@@ -11,7 +11,7 @@ namespace UnityEngine
     {
         [NonSerialized] internal bool destroyed;
 
-        public virtual string name { get; set; }
+        public string name { get; set; }
 
         // A destroyed object compares equal to null, as the scripts' null checks expect.
         public static bool operator ==(Object a, Object b)
@@ -50,7 +50,7 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object
         {
-            GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
+            var source = (GameObject)(Object)original;
             var map = new Dictionary<Object, Object>();
             GameObject copy = CloneTree(source, null, map);
             foreach (KeyValuePair<Object, Object> pair in map)
@@ -59,13 +59,13 @@ namespace UnityEngine
                     CopyFields(pair.Key, pair.Value, map);
             }
             copy.name = source.name + "(Clone)";
-            return (T)map[original];
+            return (T)(Object)copy;
         }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             T copy = Instantiate(original);
-            Transform transform = copy is GameObject go ? go.transform : ((Component)(Object)copy).transform;
+            Transform transform = ((GameObject)(Object)copy).transform;
             transform.position = position;
             transform.rotation = rotation;
             return copy;
@@ -107,7 +107,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo field in type.GetFields(flags))
                 {
-                    if ((field.Attributes & FieldAttributes.NotSerialized) == 0)
+                    if (!field.IsDefined(typeof(NonSerializedAttribute), false))
                         field.SetValue(to, Remap(field.GetValue(from), map));
                 }
             }
@@ -133,10 +133,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         [NonSerialized] internal bool m_active = true;
         [NonSerialized] internal List<Component> components = new List<Component>();
-
-        public GameObject() : this("New Game Object")
-        {
-        }
 
         public GameObject(string name)
         {
@@ -264,28 +260,11 @@ namespace UnityEngine
         public string tag
         {
             get { return m_gameObject.tag; }
-            set { m_gameObject.tag = value; }
-        }
-
-        public override string name
-        {
-            get { return m_gameObject.name; }
-            set { m_gameObject.name = value; }
         }
 
         public T GetComponent<T>()
         {
             return m_gameObject.GetComponent<T>();
-        }
-
-        public T GetComponentInChildren<T>()
-        {
-            return m_gameObject.GetComponentInChildren<T>();
-        }
-
-        public T[] GetComponentsInChildren<T>()
-        {
-            return m_gameObject.GetComponentsInChildren<T>();
         }
 
         internal virtual void OnActivated()

@@ -72,12 +72,5 @@ namespace UnityEngine
             Current.Strings[key] = value;
             Save();
         }
-
-        public static void DeleteAll()
-        {
-            Current.Ints.Clear();
-            Current.Strings.Clear();
-            Save();
-        }
     }
 }
