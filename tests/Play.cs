@@ -18,6 +18,8 @@ static class Play
     public static void Fresh(int seed = 1)
     {
         Engine.Reset();
+        if (PrefsPath != null)
+            File.Delete(PrefsPath);
         PrefsPath = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".json");
         Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", PrefsPath);
         BGScroller.isCrazy = false;
