@@ -165,7 +165,7 @@ namespace UnityEngine
             }
             else if (was && !activeInHierarchy)
             {
-                Engine.Deactivated(this);
+                Engine.ForgetInactivePairs();
             }
         }
 
