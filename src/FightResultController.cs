@@ -43,8 +43,7 @@ public class FightResultController : MonoBehaviour
 		
 		m_warthbar.gameObject.SetActive(true);
 
-		// Hints start with the fight and stop by themselves once the game is over or time is
-		// paused.
+		// Hints start with the fight and stop by themselves once the game is over.
 		StartCoroutine(randomTalk());
 	}
 
@@ -167,8 +166,7 @@ public class FightResultController : MonoBehaviour
 	IEnumerator randomTalk()//随机显示说话信息
 	{
 		yield return new WaitForSeconds(5.0f);
-		// Stops once timeScale is zero, so a pause ends the hints and nothing here restarts them.
-		while(!GameController.gameOver && Time.timeScale > 0)
+		while(!GameController.gameOver)
 		{
 		// Random.Range with ints excludes the upper bound, so this is a 1 in 4 chance every 10
 		// seconds.

@@ -522,7 +522,7 @@ public class GameController : MonoBehaviour
         yield return new WaitForSeconds(starWait);
 
         // Each pass plays one wave of the type chosen by GetRthmys.
-        while (!gameOver && m_player != null && Time.timeScale != 0)
+        while (!gameOver && m_player != null)
         {
             GetRthmys();
             switch (waveType)
@@ -655,7 +655,7 @@ public class GameController : MonoBehaviour
                             waveNum = UnityEngine.Random.Range(5, 10);
                         }
                         int timeCount = 0;
-                        for (int i = 0; i < waveNum && m_player && !gameOver && Time.timeScale != 0; i++)
+                        for (int i = 0; i < waveNum && m_player && !gameOver; i++)
                         {
                             //瞬间陨石密度与落下时间
                             spawnWait = (0.5f - timeCount * Time.deltaTime) > 0.3f ? (0.5f - timeCount * Time.deltaTime) : 0.3f;
@@ -709,7 +709,7 @@ public class GameController : MonoBehaviour
                         //瞬间陨石密度与落下时间
                         spawnWait = 1.8f;
                         waveWait = 1.5f;
-                        for (int i = 0; i < waveNum && m_player && !gameOver && Time.timeScale != 0; i++)
+                        for (int i = 0; i < waveNum && m_player && !gameOver; i++)
                         {
                             hazzardCount = UnityEngine.Random.Range(5, 8);
                             for (int j = 0; j < hazzardCount; j++)
@@ -790,7 +790,7 @@ public class GameController : MonoBehaviour
                     }
                     // The loop waits until enemyNumCount exceeds enemyNum. This method only resets
                     // enemyNumCount. Once it reaches enemyNum, the loop idles in 1 second steps.
-                    while (enemyNumCount < (enemyNum + 1) && m_player && !gameOver && Time.timeScale != 0)
+                    while (enemyNumCount < (enemyNum + 1) && m_player && !gameOver)
                     {
                         //已达到本次敌机数量，等待
                         if (enemyNumCount >= enemyNum)
@@ -1107,8 +1107,6 @@ public class GameController : MonoBehaviour
     }
     public void isPause()
     {
-        // Pausing also ends SpawnWaves on its next loop check, because that loop requires a
-        // nonzero timeScale.
         Time.timeScale = 0f;
 
         resumeText.enabled = true;

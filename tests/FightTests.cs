@@ -275,6 +275,30 @@ public class FightTests
         Assert.Contains("[pauseText]", Screen.Show());
         Assert.False(GameController.gameOver);
         Assert.NotNull(Play.Player);
+
+        // Paused in the very frames where their waits end, the waves and the hints go on after resume.
+        Play.Scene("Start");
+        Play.Invulnerable();
+        Play.Game.AddScore(100);
+        var pauser = new GameObject("pauser");
+        pauser.AddComponent<PauseDuringUpdate>();
+        for (int i = 0; i < 6 * 60; i++)
+        {
+            Engine.Frame();
+            Play.Game.isResume();
+        }
+        UnityEngine.Object.Destroy(pauser);
+        Assert.True(Play.RunUntil(() => Play.Count("Asteroid") > 0, 3));
+        Assert.True(Play.ShowsUntil("talkTip: 勇士", 12));
+    }
+
+    // Pauses during Update, as a click does in the engine, before that frame's coroutines go on.
+    class PauseDuringUpdate : MonoBehaviour
+    {
+        void Update()
+        {
+            Play.Game.isPause();
+        }
     }
 
     [Fact]
