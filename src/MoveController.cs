@@ -1,11 +1,18 @@
 using UnityEngine;
 
 /// <summary>
-/// Sets an object's starting velocity from its tag when it spawns.
+/// Sets an object's starting velocity from its tag when it spawns or is taken from a pool.
 /// </summary>
 public class MoveController : MonoBehaviour {
     GameController gameController;
     public float speed;
+
+    // A pooled object is handed out again by activating it, and Start runs only once, so each
+    // activation sets the velocity anew from the speed and rotation it was given.
+    void OnEnable()
+    {
+        Start();
+    }
 
     void Start()
     {

@@ -220,6 +220,11 @@ public class RuleTests
         Assert.True(kept != null);
         Transform holder = Field<Transform>(big, "prefabParent");
         Assert.Equal(2, Engine.Objects.Count(go => go.transform.parent == holder));
+
+        // A rock handed out again moves at its new speed.
+        pool.Recycle(a);
+        Assert.Same(a, pool.GetObjFromPool(Vector3.zero, Quaternion.identity, 3, -6f));
+        Assert.Equal(-6f, a.GetComponent<Rigidbody>().velocity.z);
     }
 
     static void Touch(GameObject target, GameObject other)

@@ -162,6 +162,7 @@ namespace UnityEngine
             {
                 foreach (Component component in GetComponentsInChildren<Component>())
                     component.OnActivated();
+                Engine.Enable(this);
             }
             else if (was && !activeInHierarchy)
             {
