@@ -93,6 +93,10 @@ public class ObjectPoolController {
         pooledObj.transform.parent = prefabParent;
         pooledObj.transform.position = pos;
         pooledObj.transform.rotation = rot;
+        if (pooledObj.tag == "EnemyBolt" || pooledObj.tag == "EnemyBolt1" || pooledObj.tag == "Asteroid")
+        {
+            pooledObj.GetComponent<DestroyController>().m_life = life;
+        }
         objectPool.Enqueue(pooledObj);
         return pooledObj;
     }
@@ -133,6 +137,11 @@ public class ObjectPoolController {
         pooledObj.transform.parent = prefabParent;
         pooledObj.transform.position = pos;
         pooledObj.transform.rotation = rot;
+        if (pooledObj.tag == "EnemyBolt" || pooledObj.tag == "EnemyBolt1" || pooledObj.tag == "Asteroid")
+        {
+            pooledObj.GetComponent<DestroyController>().m_life = life;
+            pooledObj.GetComponent<MoveController>().speed = speed;
+        }
         objectPool.Enqueue(pooledObj);
         return pooledObj;
     }

@@ -221,10 +221,16 @@ public class RuleTests
         Transform holder = Field<Transform>(big, "prefabParent");
         Assert.Equal(2, Engine.Objects.Count(go => go.transform.parent == holder));
 
-        // A rock handed out again moves at its new speed.
+        // A rock handed out again moves at its new speed; a new one takes the life and speed asked for.
         pool.Recycle(a);
         Assert.Same(a, pool.GetObjFromPool(Vector3.zero, Quaternion.identity, 3, -6f));
         Assert.Equal(-6f, a.GetComponent<Rigidbody>().velocity.z);
+        var empty = new ObjectPoolController(prefab, 0, 0);
+        Assert.Equal(4, empty.GetObjFromPool(Vector3.zero, Quaternion.identity, 4).GetComponent<DestroyController>().m_life);
+        GameObject fresh = empty.GetObjFromPool(new Vector3(-4, 0, 8), Quaternion.identity, 5, -3f);
+        Assert.Equal(5, fresh.GetComponent<DestroyController>().m_life);
+        Engine.Frame();
+        Assert.Equal(-3f, fresh.GetComponent<Rigidbody>().velocity.z);
     }
 
     static void Touch(GameObject target, GameObject other)
