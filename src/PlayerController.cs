@@ -53,7 +53,7 @@ public class PlayerController : MonoBehaviour { // 玩家控制器
             OnPress = true;
         }
 
-        if (Input.GetMouseButtonUp(0))
+        if (!Input.GetMouseButton(0))
         {
             OnPress = false;
         }

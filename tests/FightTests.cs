@@ -31,6 +31,23 @@ public class FightTests
         Assert.InRange(position.x, 5.5f, 5.61f);
         Assert.InRange(position.z, 10f, 10.11f);
         Assert.Equal(0f, Play.Player.transform.rotation.z);
+
+        // Let go in a frame without a physics step, the ship no longer follows the mouse.
+        Engine.MouseHeld = true;
+        Engine.MouseX = -0.5f;
+        Engine.Run(0.1f);
+        float x;
+        do
+        {
+            x = Play.Player.transform.position.x;
+            Engine.Frame();
+        } while (Play.Player.transform.position.x != x);
+        Engine.Run(5 * Engine.FrameTime);
+        Engine.MouseHeld = false;
+        Engine.Run(2 * Engine.FrameTime);
+        x = Play.Player.transform.position.x;
+        Engine.Run(0.5f);
+        Assert.Equal(x, Play.Player.transform.position.x);
     }
 
     [Fact]
