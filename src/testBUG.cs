@@ -6,9 +6,9 @@ public class testBUG : MonoBehaviour {
 
 	public bool test()
 	{
-		// Overwrites time with the elapsed span, so each call measures from the previous result.
-		time = Time.time - time;
-		if (time < lifetime)
+		// time is the start; the span since then is measured anew on each call.
+		float elapsed = Time.time - time;
+		if (elapsed < lifetime)
 		{
 			return true;
 		}

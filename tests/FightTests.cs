@@ -393,7 +393,7 @@ public class FightTests
     }
 
     [Fact]
-    public void TestBugMeasuresFromItsLastResultAndKeepsThePosition()
+    public void TestBugMeasuresFromItsStartTimeAndKeepsThePosition()
     {
         Play.Scene("Start");
         testBUG bug = Play.Player.AddComponent<testBUG>();
@@ -401,11 +401,10 @@ public class FightTests
         Play.Do("drag 1 0 0.5");
         Assert.Equal(Play.Player.transform.position.x, bug.pos.x);
         Assert.True(bug.pos.x > 2);
-        float now = Time.time;
         Assert.True(bug.test());
-        Assert.Equal(now, bug.time);
+        Assert.Equal(0f, bug.time);
         Play.Do("wait 2");
         Assert.False(bug.test());
-        Assert.True(bug.test());
+        Assert.False(bug.test());
     }
 }
