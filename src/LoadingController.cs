@@ -41,9 +41,7 @@ public class LoadingController : MonoBehaviour {
             while (currentProgress < targetProgress)
             {                    
                 ++currentProgress;
-                // Shows the raw progress, not currentProgress, so the shown number can jump ahead
-                // of the count.
-                mTip.text=mTips[index]+ "  (" + mAsyn.progress * 100 + "%)"; //根据进度信息实时更新text显示
+                mTip.text=mTips[index]+ "  (" + currentProgress + "%)"; //根据进度信息实时更新text显示
                 yield return new WaitForEndOfFrame();
             }
             yield return new WaitForEndOfFrame();

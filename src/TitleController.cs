@@ -76,7 +76,7 @@ public class TitleController : MonoBehaviour {
 			// screen for at least that many frames.
 			while (currentProgress < targetProgress) {
 				currentProgress++;
-				mTip.text = mTips [index] + "  (" + mAsyn.progress * 100 + "%)";
+				mTip.text = mTips [index] + "  (" + currentProgress + "%)";
 				yield return new WaitForEndOfFrame ();
 			}
 			yield return new WaitForEndOfFrame ();
