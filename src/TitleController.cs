@@ -104,6 +104,8 @@ public class TitleController : MonoBehaviour {
 
 	private IEnumerator load ()
 	{
+		// The intro and overTitle hide the fade image, so it is shown again for the fade.
+		fadeIn.gameObject.SetActive (true);
 		// At 0.05 per frame, a fade starting from 0 passes 0.9 after about 18 frames.
 		while (alphaRate < 0.9) {
 			alphaRate += 0.05f;
