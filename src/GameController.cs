@@ -1181,7 +1181,7 @@ public class GameController : MonoBehaviour
     public void RecordExit()
     {
         playText.gameObject.SetActive(false);
-        // The best score is only written to PlayerPrefs here, before quitting.
+        // FightResultController.UpdateDieing has already saved a beaten record at death.
         if (m_hiscore < m_score)
         {
             m_hiscore = m_score;
