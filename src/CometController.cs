@@ -10,9 +10,9 @@ public class CometController : MonoBehaviour {
         {
             gameController = gameControllerObject.GetComponent<GameController>();
         }
-        // The comet only collides when the levelType value is above 1. Otherwise iscollider keeps
+        // The comet only collides when the level is above NORMAL. Otherwise iscollider keeps
         // its inspector value. The DestroyController on the comet decides contact, so it takes it.
-        if((int)gameController.levelType > 1)
+        if(gameController.levelType > GameController.LEVEL_TYPE.NORMAL)
         {
             iscollider = true;
         }
