@@ -60,10 +60,10 @@ public class BoundaryController : MonoBehaviour {
         }
         else if (other.tag == "Asteroid")
         {
-            // asteroidType values below 4 index a GameController pool. Any higher type is
+            // asteroidType values below BIG index a GameController pool. Any higher type is
             // destroyed instead.
             int index = (int)other.gameObject.GetComponent<DestroyController>().asteroidType;
-            if(index < 4)
+            if(index < (int)DestroyController.ASTEROID_TYPE.BIG)
 		       gameController.objectPool[index].Recycle(other.gameObject, 1);
             else
                 Destroy(other.gameObject);

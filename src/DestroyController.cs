@@ -232,7 +232,7 @@ public class DestroyController : MonoBehaviour {
             {
                 boundary.enemyBoltPool[1].Recycle(gameObject);
             }
-            else if(tag=="Asteroid"&&(int)asteroidType<(int)ASTEROID_TYPE.BIG)
+            else if(tag=="Asteroid"&&asteroidType<ASTEROID_TYPE.BIG)
             {
                 // Only asteroid types below BIG reach this branch, so the cast indexes objectPool
                 // by type: SMALLER 0, SMALL 1, MIDDLE1 2, MIDDLE2 3. NONE (-1) also passes the
