@@ -807,7 +807,7 @@ public class GameController : MonoBehaviour
                                 {
                                     spawnPosition = new Vector3(UnityEngine.Random.Range(-spawnValues.x, spawnValues.x), spawnValues.y, spawnValues.z);
                                     spawnRotation = Quaternion.identity;
-                                    objectPool[3].GetObjFromPool(spawnPosition, spawnRotation, life[3], -4f); ;
+                                    objectPool[3].GetObjFromPool(spawnPosition, spawnRotation, life[3], -4f);
                                 }
                                 //敌机炸弹
                                 else

@@ -33,8 +33,7 @@ public class MoveController : MonoBehaviour {
                 transform.position = new Vector3(transform.position.x, 0.0f, transform.position.z);
                 break;
             case "laser":
-                Vector3 lpos = Vector3.zero;
-                lpos = transform.position;
+                Vector3 lpos = transform.position;
                 // Lasers do not move; they are only placed at a fixed z.
                 lpos.z = 3.7f;
                 transform.position = lpos;

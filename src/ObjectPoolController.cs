@@ -179,8 +179,7 @@ public class ObjectPoolController {
     {
         while(objectPool.Count>limitPoolNum)
         {
-            GameObject pooledObj = null;
-            pooledObj = objectPool.Dequeue();
+            GameObject pooledObj = objectPool.Dequeue();
 
             if (pooledObj != null && !pooledObj.activeInHierarchy)
             {
